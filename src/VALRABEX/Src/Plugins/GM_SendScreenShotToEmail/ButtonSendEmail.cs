@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace TalroDor.VSRATE
+{
+    public class ButtonSendEmail : MonoBehaviour
+    {
+        public void OnClikedSendEmail()
+        {
+            RateUsManager.SendEmail();
+        }
+    }
+}
