@@ -441,7 +441,7 @@ public class GameManager : MonoBehaviour
         {
             if (PlayerData.instance.managersData[x].curretDistrict >= 0)
             {
-                if(PlayerData.instance.managersData[x].spech == ManagerSpeshType.AddRent)
+                if(PlayerData.instance.managersData[x].spech == PlayerData.mangersEnum.plusRents)
                 {
                     managerRentBonyses[PlayerData.instance.managersData[x].curretDistrict] += PlayerData.instance.managersData[x].speschPlus;
                 }

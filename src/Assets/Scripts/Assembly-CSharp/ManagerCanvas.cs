@@ -138,7 +138,7 @@ public class ManagerCanvas : MonoBehaviour {
                 }
                 names[x].text = PlayerData.instance.managersData[x].name.ToString();
                 avatars[x].sprite = gameManager.managersSprines[PlayerData.instance.managersData[x].portret];
-                if (PlayerData.instance.managersData[x].spech == ManagerSpeshType.AddRent)
+                if (PlayerData.instance.managersData[x].spech == PlayerData.mangersEnum.plusRents)
                 {
                     spec[x].text = "+" + (PlayerData.instance.managersData[x].speschPlus % 100).ToString() + "% TO INCOME";
                 }
