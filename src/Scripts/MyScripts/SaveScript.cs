@@ -52,6 +52,7 @@ public class PlayerData : MonoBehaviour
     {
         Debug.Log("loadDefault");
         gold = 500;
+        time = System.DateTime.UtcNow.ToLocalTime().ToString();
 
         if (Debug.isDebugBuild)
         {

@@ -443,11 +443,11 @@ public class GameManager : MonoBehaviour
             {
                 if(PlayerData.instance.managersData[x].spech == PlayerData.mangersEnum.plusRents)
                 {
-                    managerRentBonyses[PlayerData.instance.managersData[x].curretDistrict] += PlayerData.instance.managersData[x].speschPlus;
+                    managerRentBonyses[PlayerData.instance.managersData[x].curretDistrict] += PlayerData.instance.managersData[x].speschPlus % 100;
                 }
                 else
                 {
-                    managerSaleBonyses[PlayerData.instance.managersData[x].curretDistrict] += PlayerData.instance.managersData[x].speschPlus;
+                    managerSaleBonyses[PlayerData.instance.managersData[x].curretDistrict] += PlayerData.instance.managersData[x].speschPlus % 100;
                 }
             }
         }
