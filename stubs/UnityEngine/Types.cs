@@ -60,10 +60,7 @@ namespace UnityEngine
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
     }
 
-    public struct Vector2
-    {
-        public float x, y;
-    }
+    public struct Vector2 { }
 
     // A rotation; Euler angles turn about z, then x, then y, as in Unity.
     public struct Quaternion
