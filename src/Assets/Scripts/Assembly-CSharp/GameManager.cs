@@ -656,12 +656,12 @@ public class GameManager : MonoBehaviour
 
     char[] prefikses = { 'K', 'M', 'B', 'T', 'q', 'Q', 's', 'S', 'O', 'N', 'd', 'U', 'D', };
 
-    public string AbbreviationGold(long number, int сharactersInNumber)//Whats means 4: if symbols count more then 4 - replace 
+    public string AbbreviationGold(long number, int charactersInNumber)//Whats means 4: if symbols count more then 4 - replace 
     //-----------------------------------------------------with prefix
     {
         string text = "";
         long maxsum = 1;
-        for (int x = 0; x < сharactersInNumber; x++)
+        for (int x = 0; x < charactersInNumber; x++)
         {
             maxsum *= 10;
         }
