@@ -28,7 +28,7 @@ public class CarMover : MonoBehaviour {
     void Update () {
         if (move)
         {
-            transform.position = (transform.position - (transform.forward * Time.deltaTime * speed));
+            transform.position = transform.position - transform.forward * Time.deltaTime * speed;
 
             if ((startpoz - transform.position).magnitude> offDistance)
             {

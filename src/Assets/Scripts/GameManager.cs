@@ -148,31 +148,30 @@ public class GameManager : MonoBehaviour
 
     public void UpgradeButton(int id)
     {
-        int districtOffset;
-        districtOffset = curretDistrict * 9;
+        int districtOffset = curretDistrict * 9;
         //-----------------------------------------All city load. if update count of have build home - change 9 to you home count
         //-----------------------------------------+ all homes array must be have same size.
-        int tempId = id + districtOffset;
-        if (PlayerData.instance.houseSet[tempId].own)
+        int houseId = id + districtOffset;
+        if (PlayerData.instance.houseSet[houseId].own)
         {
-            if (PlayerData.instance.gold >= PlayerData.instance.houseSet[tempId].priseUp)
+            if (PlayerData.instance.gold >= PlayerData.instance.houseSet[houseId].priseUp)
             {
-                PlayerData.instance.gold -= PlayerData.instance.houseSet[tempId].priseUp;
-                if (PlayerData.instance.houseSet[tempId].upgradeLVL % 10 == 0 && PlayerData.instance.houseSet[tempId].upgradeLVL != 0)
+                PlayerData.instance.gold -= PlayerData.instance.houseSet[houseId].priseUp;
+                if (PlayerData.instance.houseSet[houseId].upgradeLVL % 10 == 0 && PlayerData.instance.houseSet[houseId].upgradeLVL != 0)
                 {
-                    PlayerData.instance.houseSet[tempId].priseUp = PlayerData.instance.houseSet[tempId].priseUp / 5;
+                    PlayerData.instance.houseSet[houseId].priseUp = PlayerData.instance.houseSet[houseId].priseUp / 5;
                 }
-                else if ((PlayerData.instance.houseSet[tempId].upgradeLVL + 1) % 10 == 0)
+                else if ((PlayerData.instance.houseSet[houseId].upgradeLVL + 1) % 10 == 0)
                 {
-                    PlayerData.instance.houseSet[tempId].priseUp = ((PlayerData.instance.houseSet[tempId].priseUp * 10) / managerSaleBonyses[curretDistrict]) * 100;
+                    PlayerData.instance.houseSet[houseId].priseUp = ((PlayerData.instance.houseSet[houseId].priseUp * 10) / managerSaleBonyses[curretDistrict]) * 100;
 
                 }
                 else
                 {
-                    PlayerData.instance.houseSet[tempId].priseUp = PlayerData.instance.houseSet[tempId].priseUp * 2;
+                    PlayerData.instance.houseSet[houseId].priseUp = PlayerData.instance.houseSet[houseId].priseUp * 2;
                 }
-                PlayerData.instance.houseSet[tempId].rent = (PlayerData.instance.houseSet[tempId].rent * 13) / 10;
-                PlayerData.instance.houseSet[tempId].upgradeLVL++;
+                PlayerData.instance.houseSet[houseId].rent = (PlayerData.instance.houseSet[houseId].rent * 13) / 10;
+                PlayerData.instance.houseSet[houseId].upgradeLVL++;
                 PlayerData.instance.SaveData();
                 UpdatePlayerGoldText();
                 SetPrises();
@@ -182,10 +181,10 @@ public class GameManager : MonoBehaviour
         }
         else
         {
-            if (PlayerData.instance.gold >= PlayerData.instance.houseSet[tempId].prise)
+            if (PlayerData.instance.gold >= PlayerData.instance.houseSet[houseId].prise)
             {
-                PlayerData.instance.gold -= PlayerData.instance.houseSet[tempId].prise;
-                PlayerData.instance.houseSet[tempId].own = true;
+                PlayerData.instance.gold -= PlayerData.instance.houseSet[houseId].prise;
+                PlayerData.instance.houseSet[houseId].own = true;
                 PlayerData.instance.SaveData();
                 UpdatePlayerGoldText();
                 SetPrises();
@@ -252,14 +251,14 @@ public class GameManager : MonoBehaviour
                 if ((PlayerData.instance.houseSet[x + districtOffset].rent * managerRentBonyses[curretDistrict]/100) * rentBonus >= 1000)
                 {
                     double rent = PlayerData.instance.houseSet[x + districtOffset].rent * managerRentBonyses[curretDistrict]/100 * rentBonus;
-                    int rentChe = -1;
+                    int prefixIndex = -1;
                     while (rent >= 1000)
                     {
                         rent /= 1000;
-                        rentChe++;
+                        prefixIndex++;
                     }
 
-                    homesButtonRentText[x].text = ((long)rent).ToString() + " " + prefikses[rentChe] + "/SEC";
+                    homesButtonRentText[x].text = ((long)rent).ToString() + " " + prefikses[prefixIndex] + "/SEC";
                 }
                 else
                 {
@@ -268,7 +267,7 @@ public class GameManager : MonoBehaviour
             }
             else
             {
-                homesButtonRentText[x].text = 0 + "/SEC";
+                homesButtonRentText[x].text = "0/SEC";
             }
         }
     }
@@ -283,8 +282,7 @@ public class GameManager : MonoBehaviour
 
     void Rent(int district, bool tap)
     {
-        int districtOffset;
-        districtOffset = district * 9;
+        int districtOffset = district * 9;
         long gold = 0;
         for (int x = districtOffset; x < (districtOffset + 9); x++)//build counts
         {
@@ -296,8 +294,7 @@ public class GameManager : MonoBehaviour
                 {
                     if (tap)
                     {
-                        int tempbonus = UnityEngine.Random.Range(0, 100);
-                        if (tempbonus > 90)
+                        if (UnityEngine.Random.Range(0, 100) > 90)
                         {
                             gold += PlayerData.instance.houseSet[x].rent;
                             textManager.ShowRentText(homesGO[x].gameObject.transform.position, 
@@ -610,7 +607,7 @@ public class GameManager : MonoBehaviour
         long revardGold;
         if (timeout > 0)
         {
-            revardGold = (RentInt(0) * (long)timeout) + (RentInt(1) * (long)timeout) + (RentInt(2) * (long)timeout);
+            revardGold = (RentInt(0) * timeout) + (RentInt(1) * timeout) + (RentInt(2) * timeout);
         }
         else
         {
@@ -622,8 +619,7 @@ public class GameManager : MonoBehaviour
 
     long RentInt(int district)
     {
-        int districtOffset;
-        districtOffset = district * 9;
+        int districtOffset = district * 9;
         long gold = 0;
         for (int x = districtOffset; x < (districtOffset + 9); x++)//build counts
         {
@@ -669,13 +665,13 @@ public class GameManager : MonoBehaviour
         if (number >= maxsum)
         {
             double thisgold = number;
-            int lilText = -1;
+            int prefixIndex = -1;
             while (thisgold >= maxsum)
             {
                 thisgold /= 1000;
-                lilText++;
+                prefixIndex++;
             }
-            text = ((long)thisgold).ToString() + string.Empty + prefikses[lilText];
+            text = ((long)thisgold).ToString() + prefikses[prefixIndex];
         }
         else
         {

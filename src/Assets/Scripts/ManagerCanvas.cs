@@ -92,7 +92,7 @@ public class ManagerCanvas : MonoBehaviour {
         curretPlace = place;
         DelManager();
         curretlist = 0;
-        this.Holder.localPosition = new Vector3(Holder.localPosition.x, 0, Holder.localPosition.z);
+        Holder.localPosition = new Vector3(Holder.localPosition.x, 0, Holder.localPosition.z);
         float y = 300;
         curretNumbers = 0;
         PlayerData.instance.SaveData();
@@ -119,13 +119,13 @@ public class ManagerCanvas : MonoBehaviour {
                     if (prise >= 1000000)
                     {
                         double thisprise = prise;
-                        int thisprises = -1;
+                        int prefixIndex = -1;
                         while (thisprise >= 1000000)
                         {
                             thisprise /= 1000;
-                            thisprises++;
+                            prefixIndex++;
                         }
-                        prises[x].text = (((long)thisprise)).ToString() + " " + prefikses[thisprises];
+                        prises[x].text = ((long)thisprise).ToString() + " " + prefikses[prefixIndex];
                     }
                     else
                     {
@@ -136,7 +136,7 @@ public class ManagerCanvas : MonoBehaviour {
                 {
                     prises[x].text = "ACTIVATE";
                 }
-                names[x].text = PlayerData.instance.managersData[x].name.ToString();
+                names[x].text = PlayerData.instance.managersData[x].name;
                 avatars[x].sprite = gameManager.managersSprines[PlayerData.instance.managersData[x].portret];
                 if (PlayerData.instance.managersData[x].spech == PlayerData.mangersEnum.plusRents)
                 {

@@ -20,8 +20,7 @@ public class TextManager : MonoBehaviour {
     {
         if (oFFrentTexts.Count > 0)
         {
-            RentText thisText;
-            thisText = oFFrentTexts[oFFrentTexts.Count - 1];
+            RentText thisText = oFFrentTexts[oFFrentTexts.Count - 1];
             oFFrentTexts.Remove(thisText);
             AliverentTexts.Add(thisText);
             thisText.StartText(stroka, homePoz, Random.Range(0.6f, 0.8f), crit);
@@ -36,11 +35,10 @@ public class TextManager : MonoBehaviour {
     {
         if (offRentSprite.Count > 0)
         {
-            RentGoldSprite thisText;
-            thisText = offRentSprite[offRentSprite.Count - 1];
-            offRentSprite.Remove(thisText);
-            aliveRentSprite.Add(thisText);
-            thisText.StartSprite(homePoz, Random.Range(1f, 2f), houseID);
+            RentGoldSprite thisSprite = offRentSprite[offRentSprite.Count - 1];
+            offRentSprite.Remove(thisSprite);
+            aliveRentSprite.Add(thisSprite);
+            thisSprite.StartSprite(homePoz, Random.Range(1f, 2f), houseID);
         }
     }
     public void RemoveFromListGoldSprite(RentGoldSprite rt)

@@ -55,7 +55,7 @@ namespace VALRABEX.Plugins.RewardSpin
                 float maxAngle = RewardSpinScript.instance.spinWheelSetup.speed * 360 * randomTime + (itemNumber * anglePerItem);
 
 
-                StartCoroutine(SpinTheWheel((5 * randomTime), maxAngle));
+                StartCoroutine(SpinTheWheel(5 * randomTime, maxAngle));
             }
         }
 
